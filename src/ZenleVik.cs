@@ -12,6 +12,9 @@ using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Threading.Tasks;
 using ExecutingAssembly = System.Reflection.Assembly;
+using WSTeamInfrastructure.DTO;
+using WSTeamInfrastructure.Messages;
+using WSTeamInfrastructure.Models;
 
 namespace namespaceTorrinixMobile
 {
@@ -70,7 +73,7 @@ namespace namespaceTorrinixMobile
         public void getAlvstampMobileOptions()
         {
         }
-        public TelneZaInfrastructure.Models.Torrinix.alv getAlveoloMobile(string identificacao, int armazem)
+        public WSTeamInfrastructure.Models.Torrinix.alv getAlveoloMobile(string identificacao, int armazem)
         {
             return FunctionsShared.getAlveoloMobile(identificacao, armazem);
         }
@@ -105,7 +108,7 @@ namespace namespaceTorrinixMobile
         public void saveOrderRecepcaoOptions()
         {
         }
-        public TelneZaInfrastructure.Models.Torrinix.bo getBO(string bostamp)
+        public WSTeamInfrastructure.Models.Torrinix.bo getBO(string bostamp)
         {
             return FunctionsShared.getBO(bostamp);
         }
