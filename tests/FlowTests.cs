@@ -1,0 +1,45 @@
+using System.Linq;
+using Xunit;
+
+namespace ZenleVik.Tests
+{
+    public partial class ServiceTests
+    {
+        [Fact]
+        public void ReceptionThenPutAwayIntoBins()
+        {
+            Service.Sql(@"insert into us values ('rec', 'pw', 'Rec', 31);
+                insert into bo (bostamp, ndos, obrano, armazem) values ('REC1', 1, 3101, 31), ('REC2', 1, 3102, 32);
+                insert into bi (bistamp, bostamp, ref, qtt) values ('REC1A', 'REC1', 'A', 10), ('REC1B', 'REC1', 'B', 5), ('REC2A', 'REC2', 'A', 1)");
+            Assert.Equal("REC1", (string)_service.Get("getListaRecepcao?username=rec")["bos"].Single()["bostamp"]);
+            Assert.True((bool)_service.Post("saveOrderRecepcao", new[] { new { bostamp = "REC1", username = "rec", bis = new[] {
+                new { bistamp = "REC1A", qttmov = 10, lote = "L1" }, new { bistamp = "REC1B", qttmov = 4, lote = "L2" } } } }));
+            Assert.Equal(10, Service.Stock("A", 31, null));
+            Assert.Empty(_service.Get("getListaRecepcao?username=rec")["bos"]);
+
+            var list = _service.Get("getListaArrumaRecepcao?username=rec")["bos"].Single();
+            Assert.Equal("rec", (string)list["utz"]);
+            Assert.Equal(4, (decimal)list["bis"].Single(b => (string)b["ref"] == "B")["qttmov"]);
+            _service.Post("saveOrderArrumaRecepcao", new[] { new { bistamp = "REC1A", alvstamp = "ALV31", identificacao = "P31" } });
+            Assert.Equal(1, Service.Estado("REC1"));
+            _service.Post("saveOrderArrumaRecepcao", new[] { new { bistamp = "REC1B", alvstamp = "ALV31" } });
+            Assert.Equal(2, Service.Estado("REC1"));
+            Assert.Equal(new[] { 0m, 10m, 0m, 4m }, new[] { Service.Stock("A", 31, null), Service.Stock("A", 31, "ALV31", "P31"), Service.Stock("B", 31, null), Service.Stock("B", 31, "ALV31") });
+        }
+
+        [Fact]
+        public void ProductionOnAPalletThenPutAway()
+        {
+            Service.Sql(@"insert into us values ('prod', 'pw', 'Prod', 41);
+                insert into bo (bostamp, ndos, obrano, armazem) values ('PRD1', 2, 4101, 41), ('PRD2', 2, 4102, 42);
+                insert into bi (bistamp, bostamp, ref, qtt) values ('PRD1A', 'PRD1', 'A', 6)");
+            Assert.Equal("PRD1", (string)_service.Get("getListaProducao?username=prod")["bos"].Single()["bostamp"]);
+            _service.Post("saveOrderProducao", new[] { new { bistamp = "PRD1A", qttmov = 6, lote = "LP", identificacao = "P41", username = "prod" } });
+            Assert.Equal(6, Service.Stock("A", 41, null, "P41"));
+            Assert.Equal("PRD1", (string)_service.Get("getListaArrumaProducao?username=prod")["bos"].Single()["bostamp"]);
+            _service.Post("saveArrumaProducao", new[] { new { bistamp = "PRD1A", alvstamp = "ALV41" } });
+            Assert.Equal(2, Service.Estado("PRD1"));
+            Assert.Equal(new[] { 0m, 6m }, new[] { Service.Stock("A", 41, null, "P41"), Service.Stock("A", 41, "ALV41", "P41") });
+        }
+    }
+}
