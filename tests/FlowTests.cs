@@ -41,5 +41,40 @@ namespace ZenleVik.Tests
             Assert.Equal(2, Service.Estado("PRD1"));
             Assert.Equal(new[] { 0m, 6m }, new[] { Service.Stock("A", 41, null, "P41"), Service.Stock("A", 41, "ALV41", "P41") });
         }
+
+        [Fact]
+        public void CustomerOrderPickedPutInShippingBinAndShipped()
+        {
+            Service.Sql(@"insert into us values ('pick', 'pw', 'Pick', 51);
+                insert into sl (slstamp, ref, lote, armazem, alvstamp, qtt) values ('PK1', 'A', 'L1', 51, 'ALV51', 20);
+                insert into bo (bostamp, ndos, obrano, armazem) values ('ENC1', 3, 5101, 51);
+                insert into bi (bistamp, bostamp, ref, lote, qtt, alvstamp) values ('ENC1A', 'ENC1', 'A', 'L1', 6, 'ALV51')");
+            Assert.Equal("ENC1", (string)_service.Get("getListaLevantamento?username=pick")["bos"].Single()["bostamp"]);
+            _service.Post("saveLevantamento", new[] { new { bistamp = "ENC1A", qttmov = 6, identificacao = "P51" } });
+            Assert.Equal(new[] { 14m, 6m }, new[] { Service.Stock("A", 51, "ALV51"), Service.Stock("A", 51, null, "P51") });
+            Assert.Equal("ENC1", (string)_service.Get("getListaArrumaLevantamento?username=pick")["bos"].Single()["bostamp"]);
+            _service.Post("saveArrumaLevantamento", new[] { new { bistamp = "ENC1A", alvstamp = "EXP51" } });
+            Assert.Equal(6, Service.Stock("A", 51, "EXP51", "P51"));
+            var shipping = _service.Get("getListaExpedicao?username=pick")["bos"].Single()["bis"];
+            _service.Post("saveExpedicao", shipping);
+            Assert.Equal(3, Service.Estado("ENC1"));
+            Assert.Equal(new[] { 0m, 14m }, new[] { Service.Stock("A", 51, "EXP51", "P51"), Service.Sql<decimal>("select sum(qtt) from sl where armazem = 51") });
+        }
+
+        [Fact]
+        public void TransferSentToAnotherWarehouseAndPutAwayThere()
+        {
+            Service.Sql(@"insert into us values ('transf', 'pw', 'Transf', 61);
+                insert into sl (slstamp, ref, lote, armazem, alvstamp, qtt) values ('TR1', 'A', 'L1', 61, 'ALV61', 9);
+                insert into bo (bostamp, ndos, obrano, armazem, armazemdestino) values ('TRF1', 4, 6101, 61, 62);
+                insert into bi (bistamp, bostamp, ref, lote, qtt, alvstamp) values ('TRF1A', 'TRF1', 'A', 'L1', 5, 'ALV61')");
+            Assert.Equal("TRF1", (string)_service.Get("getTransfEncCli?username=transf")["bos"].Single()["bostamp"]);
+            _service.Post("saveTransfEncCli", new[] { new { bistamp = "TRF1A", qttmov = 5 } });
+            Assert.Equal(new[] { 4m, 5m }, new[] { Service.Stock("A", 61, "ALV61"), Service.Stock("A", 62, null) });
+            Assert.Equal("TRF1", (string)_service.Get("DevolveListaParaRecepcaoRemoto?armazem=62")["bos"].Single()["bostamp"]);
+            _service.Post("SaveRecepcaoRemoto", new[] { new { bistamp = "TRF1A", alvstamp = "ALV62" } });
+            Assert.Equal(2, Service.Estado("TRF1"));
+            Assert.Equal(new[] { 0m, 5m }, new[] { Service.Stock("A", 62, null), Service.Stock("A", 62, "ALV62") });
+        }
     }
 }
