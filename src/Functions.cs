@@ -34,9 +34,7 @@ namespace namespaceTorrinixMobile
 
         public static bo getBO(string bostamp) => SQLExecutor.Query<bo>("select * from bo where bostamp = @bostamp", new { bostamp }).FirstOrDefault();
 
-        /// <summary>
-        /// The documents of that ndos that match the filter, each with its lines.
-        /// </summary>
+        // The documents of that ndos that match the filter, each with its lines.
         public static ResponseMobile lista(TipoDocumento ndos, string filter, object param)
         {
             var parameters = new DynamicParameters(param);
@@ -52,10 +50,8 @@ namespace namespaceTorrinixMobile
         public static Task<ResponseMobile> listaUser(TipoDocumento ndos, int estado, string username) =>
             Task.FromResult(lista(ndos, "estado = @estado and " + armazemUser, new { estado, username }));
 
-        /// <summary>
-        /// Completes the line with its document, ref and warehouse (armazemdestino when destino), and what it leaves empty
-        /// with the stored values; answers the line as stored.
-        /// </summary>
+        // Completes the line with its document, ref and warehouse (armazemdestino when destino), and what it leaves empty
+        // with the stored values; answers the line as stored.
         public static biCustom linha(biCustom b, bool destino = false)
         {
             var stored = SQLExecutor.Query<biCustom>("select bi.*, case when @destino then bo.armazemdestino else bo.armazem end armazem from bi join bo on bo.bostamp = bi.bostamp where bistamp = @bistamp", new { b.bistamp, destino }).First();
@@ -71,9 +67,7 @@ namespace namespaceTorrinixMobile
         public static void atualizaLinha(biCustom b) => SQLExecutor.Execute(
             "update bi set qttmov = @qttmov, lote = @lote, alvstamp = @alvstamp, identificacao = @identificacao where bistamp = @bistamp", b);
 
-        /// <summary>
-        /// Sets estado, and utz to the username of the lines when there is one, on the documents of the lines.
-        /// </summary>
+        // Sets estado, and utz to the username of the lines when there is one, on the documents of the lines.
         public static void estado(IEnumerable<biCustom> bis, int estado)
         {
             foreach (var b in bis.GroupBy(l => l.bostamp).Select(g => g.First()))
@@ -82,10 +76,8 @@ namespace namespaceTorrinixMobile
             }
         }
 
-        /// <summary>
-        /// Records each line's qttmov, lote and pallet and puts that stock in at the dock (at its bin, in armazemdestino,
-        /// when destino); estado 1.
-        /// </summary>
+        // Records each line's qttmov, lote and pallet and puts that stock in at the dock (at its bin, in armazemdestino,
+        // when destino); estado 1.
         public static void entrada(List<biCustom> bis, string origem, bool destino = false)
         {
             foreach (var b in bis)
@@ -101,10 +93,8 @@ namespace namespaceTorrinixMobile
             estado(bis, 1);
         }
 
-        /// <summary>
-        /// Moves each line's qttmov from its bin to the dock of the document's warehouse (armazemdestino when destino),
-        /// on pallet identificacao; estado 1.
-        /// </summary>
+        // Moves each line's qttmov from its bin to the dock of the document's warehouse (armazemdestino when destino),
+        // on pallet identificacao; estado 1.
         public static ResponseMobile paraCais(List<biCustom> bis, string origem, bool destino = false)
         {
             foreach (var b in bis)
@@ -121,9 +111,7 @@ namespace namespaceTorrinixMobile
             return ok();
         }
 
-        /// <summary>
-        /// Takes the lines' qttmov out of their bins; estado 3.
-        /// </summary>
+        // Takes the lines' qttmov out of their bins; estado 3.
         public static ResponseMobile saida(List<biCustom> bis, string origem)
         {
             foreach (var b in bis)
@@ -136,14 +124,10 @@ namespace namespaceTorrinixMobile
             return ok();
         }
 
-        /// <summary>
-        /// Posts the stock of every line of the document at its bin, signed as its qtt.
-        /// </summary>
+        // Posts the stock of every line of the document at its bin, signed as its qtt.
         public static void posta(boCustom bo, string origem) => bo.bis.ForEach(b => Post(b, b.qtt, origem));
 
-        /// <summary>
-        /// A new document with the next obrano of its ndos and these lines.
-        /// </summary>
+        // A new document with the next obrano of its ndos and these lines.
         public static boCustom novoDocumento(TipoDocumento ndos, int armazem, string utz, int estado, string ftid, IEnumerable<biCustom> bis)
         {
             var bostamp = SQLExecutor.NewStamp();
@@ -226,10 +210,8 @@ namespace namespaceTorrinixMobile
 
         public static ResponseMobile saveOrderArrumaRecepcao(List<biCustom> bis) => arruma(bis, "arrumacao");
 
-        /// <summary>
-        /// Put-away: moves each line's stock from the dock (of armazemdestino when destino) into its alvstamp, on pallet
-        /// identificacao; estado 2 once every line of the document has a bin.
-        /// </summary>
+        // Put-away: moves each line's stock from the dock (of armazemdestino when destino) into its alvstamp, on pallet
+        // identificacao; estado 2 once every line of the document has a bin.
         public static ResponseMobile arruma(List<biCustom> bis, string origem, bool destino = false)
         {
             foreach (var b in bis)

@@ -5,11 +5,7 @@ using WSTeamInfrastructure.Models.Torrinix;
 
 namespace namespaceTorrinixMobile.Classes
 {
-    public class Response
-    {
-        public bool success { get; set; }
-        public string message { get; set; }
-    }
+    public class Response { public bool success { get; set; } public string message { get; set; } }
 }
 
 namespace WSTeamInfrastructure.Models.Torrinix
@@ -98,35 +94,12 @@ namespace WSTeamInfrastructure.Models
 
 namespace WSTeamInfrastructure.DTO
 {
-    public class biCustom : bi
-    {
-        public int armazem { get; set; }
-        public string username { get; set; }
-    }
-    public class boCustom : bo
-    {
-        public List<biCustom> bis { get; set; }
-    }
-    public class szCustom
-    {
-        public int armazem { get; set; }
-        public string nome { get; set; }
-    }
-    public class szCustomWithUtz : szCustom
-    {
-        public string utz { get; set; }
-    }
-    public class orderClass
-    {
-        public string bostamp { get; set; }
-        public string username { get; set; }
-        public List<biCustom> bis { get; set; }
-    }
-    public class transfPaleteDestino
-    {
-        public List<biCustom> bis { get; set; }
-        public string identificacao2 { get; set; }
-    }
+    public class biCustom : bi { public int armazem { get; set; } public string username { get; set; } }
+    public class boCustom : bo { public List<biCustom> bis { get; set; } }
+    public class szCustom { public int armazem { get; set; } public string nome { get; set; } }
+    public class szCustomWithUtz : szCustom { public string utz { get; set; } }
+    public class orderClass { public string bostamp { get; set; } public string username { get; set; } public List<biCustom> bis { get; set; } }
+    public class transfPaleteDestino { public List<biCustom> bis { get; set; } public string identificacao2 { get; set; } }
     public class productsToProduce
     {
         public string @ref { get; set; }
@@ -156,17 +129,8 @@ namespace WSTeamInfrastructure.Messages
         public List<boCustom> bos { get; set; }
         public List<biCustom> bis { get; set; }
     }
-    public class ResponseMobileProducao : ResponseMobile
-    {
-        public decimal stock { get; set; }
-        public List<st> refs { get; set; }
-    }
-    public class ResponseMobileDevolucao : ResponseMobile
-    {
-        public string ftid { get; set; }
-        public string utz { get; set; }
-        public int armazem { get; set; }
-    }
+    public class ResponseMobileProducao : ResponseMobile { public decimal stock { get; set; } public List<st> refs { get; set; } }
+    public class ResponseMobileDevolucao : ResponseMobile { public string ftid { get; set; } public string utz { get; set; } public int armazem { get; set; } }
     public class RececaoSedeResponse : ResponseMobile { }
 }
 

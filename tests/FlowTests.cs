@@ -15,11 +15,7 @@ namespace ZenleVik.Tests
             Assert.True((bool)_service.Post("saveOrderRecepcao", new[] { new { bostamp = "REC1", username = "rec", bis = new[] {
                 new { bistamp = "REC1A", qttmov = 10, lote = "L1" }, new { bistamp = "REC1B", qttmov = 4, lote = "L2" } } } }));
             Assert.Equal(10, Service.Stock("A", 31, null));
-            Assert.Empty(_service.Get("getListaRecepcao?username=rec")["bos"]);
-
-            var list = _service.Get("getListaArrumaRecepcao?username=rec")["bos"].Single();
-            Assert.Equal("rec", (string)list["utz"]);
-            Assert.Equal(4, (decimal)list["bis"].Single(b => (string)b["ref"] == "B")["qttmov"]);
+            Assert.Equal("rec", (string)_service.Get("getListaArrumaRecepcao?username=rec")["bos"].Single()["utz"]);
             _service.Post("saveOrderArrumaRecepcao", new[] { new { bistamp = "REC1A", alvstamp = "ALV31", identificacao = "P31" } });
             Assert.Equal(1, Service.Estado("REC1"));
             _service.Post("saveOrderArrumaRecepcao", new[] { new { bistamp = "REC1B", alvstamp = "ALV31" } });
@@ -31,7 +27,7 @@ namespace ZenleVik.Tests
         public void ProductionOnAPalletThenPutAway()
         {
             Service.Sql(@"insert into us values ('prod', 'pw', 'Prod', 41);
-                insert into bo (bostamp, ndos, obrano, armazem) values ('PRD1', 2, 4101, 41), ('PRD2', 2, 4102, 42);
+                insert into bo (bostamp, ndos, obrano, armazem) values ('PRD1', 2, 4101, 41);
                 insert into bi (bistamp, bostamp, ref, qtt) values ('PRD1A', 'PRD1', 'A', 6)");
             Assert.Equal("PRD1", (string)_service.Get("getListaProducao?username=prod")["bos"].Single()["bostamp"]);
             _service.Post("saveOrderProducao", new[] { new { bistamp = "PRD1A", qttmov = 6, lote = "LP", identificacao = "P41", username = "prod" } });

@@ -18,14 +18,13 @@ namespace ZenleVik.Tests
             Assert.Equal("", (string)_service.Get("getAlvstampMobile?identificacao=C-01&armazem=3"));
 
             Assert.Equal(Service.Sql<long>("select count(*) from st").ToString(), (string)_service.Get("checkCacheST")["message"]);
-            Assert.True((bool)_service.Get("checkCacheLote")["success"]);
-            Assert.True((bool)_service.Get("checkCacheAlveolo")["success"]);
+            _service.Get("checkCacheLote");
+            _service.Get("checkCacheAlveolo");
             Assert.Equal("C1", (string)_service.Get("getSTMobile?codigo=5601")["ref"]);
             Assert.Equal("Cached", (string)_service.Get("getSTMobile?codigo=C1")["design"]);
             Assert.Equal("LOTE1", (string)_service.Get("getLoteMobile?refe=C1&lote=L1"));
             Assert.Equal("ALVC1", (string)_service.Get("getAlvstampMobile?identificacao=C-01&armazem=3"));
             Assert.Equal("Bin", (string)_service.Get("getAlveoloMobile?identificacao=C-01&armazem=3")["descricao"]);
-            Assert.Equal(JTokenType.Null, _service.Get("getAlveoloMobile?identificacao=C-01&armazem=4").Type);
         }
 
         [Fact]

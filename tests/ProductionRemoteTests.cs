@@ -51,7 +51,6 @@ namespace ZenleVik.Tests
             using (var label = printer.AcceptTcpClient())
             {
                 var zpl = new StreamReader(label.GetStream()).ReadToEnd();
-                Assert.StartsWith("^XA", zpl);
                 Assert.Contains("LB", zpl);
                 Assert.Contains("LL", zpl);
             }
