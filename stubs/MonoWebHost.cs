@@ -48,6 +48,7 @@ namespace namespaceTorrinixMobile
             return name;
         }
 
+        // Mono sends the fault of ProvideFault only when no handler says it handled the error.
         public bool HandleError(Exception error) => false;
 
         public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
