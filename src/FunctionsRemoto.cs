@@ -111,7 +111,7 @@ namespace namespaceTorrinixMobile
 
         private static ResponseMobileProducao existsStock(string filter, object param)
         {
-            var stock = SQLExecutor.Query<decimal>("select coalesce(sum(qtt), 0) from sl where ref = @refe and lote is not distinct from @lote and armazem = @currentArmazem" + filter, param).First();
+            var stock = Stock("ref = @refe and lote is not distinct from @lote and armazem = @currentArmazem" + filter, param).Sum(s => s.qtt);
             return new ResponseMobileProducao { success = stock > 0, stock = stock };
         }
 

@@ -21,11 +21,11 @@ namespace namespaceTorrinixMobile
     public class MonoWebHost : IEndpointBehavior, IDispatchOperationSelector, IErrorHandler
     {
         private IDispatchOperationSelector _selector;
-        private ServiceHostBase _host;
+        private ServiceAuthorizationManager _manager;
 
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
-            _host = endpointDispatcher.ChannelDispatcher.Host;
+            _manager = endpointDispatcher.ChannelDispatcher.Host.Description.Behaviors.Find<ServiceAuthorizationBehavior>().ServiceAuthorizationManager;
             _selector = endpointDispatcher.DispatchRuntime.OperationSelector;
             endpointDispatcher.DispatchRuntime.OperationSelector = this;
             endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(this);
@@ -40,8 +40,7 @@ namespace namespaceTorrinixMobile
         {
             var name = _selector.SelectOperation(ref message);
             message.Properties["HttpOperationName"] = name;
-            var manager = _host.Description.Behaviors.Find<ServiceAuthorizationBehavior>().ServiceAuthorizationManager;
-            if (!manager.CheckAccess(OperationContext.Current))
+            if (!_manager.CheckAccess(OperationContext.Current))
             {
                 throw new WebFaultException(HttpStatusCode.Unauthorized);
             }
