@@ -109,6 +109,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		string getLoteMobile(string refe, string lote);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getLoteMobile", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getLoteMobileOptions();
@@ -118,6 +119,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		stMiniMobile getSTMobile(string codigo);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getSTMobile", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getSTMobileOptions();
@@ -127,6 +129,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaRecepcao(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaRecepcao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaRecepcaoOptions();
@@ -136,6 +139,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<Boolean> saveOrderRecepcao(List<orderClass> orders);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveOrderRecepcao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveOrderRecepcaoOptions();
@@ -145,6 +149,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		bo getBO(string bostamp);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getBO", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getBOOptions();
@@ -154,6 +159,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile getListaArrumaRecepcao(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaArrumaRecepcao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaArrumaRecepcaoOptions();
@@ -163,6 +169,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveOrderArrumaRecepcao(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveOrderArrumaRecepcao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveOrderArrumaRecepcaoOptions();
@@ -173,6 +180,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaProducao(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaProducao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaProducaoOptions();
@@ -182,6 +190,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> saveOrderProducao(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveOrderProducao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveOrderProducaoOptions();
@@ -191,6 +200,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaArrumaProducao(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaArrumaProducao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaArrumaProducaoOptions();
@@ -200,6 +210,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveArrumaProducao(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveArrumaProducao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveArrumaProducaoOptions();
@@ -210,6 +221,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaLevantamento(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaLevantamento", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaLevantamentoOptions();
@@ -219,6 +231,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveLevantamento(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveLevantamento", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveLevantamentoOptions();
@@ -228,6 +241,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaArrumaLevantamento(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaArrumaLevantamento", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaArrumaLevantamentoOptions();
@@ -237,6 +251,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveArrumaLevantamento(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveArrumaLevantamento", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveArrumaLevantamentoOptions();
@@ -246,6 +261,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getListaExpedicao(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getListaExpedicao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getListaExpedicaoOptions();
@@ -255,6 +271,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveExpedicao(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveExpedicao", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveExpedicaoOptions();
@@ -264,6 +281,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getTransfEncCli(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getTransfEncCli", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getTransfEncCliOptions();
@@ -273,6 +291,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveTransfEncCli(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveTransfEncCli", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveTransfEncCliOptions();
@@ -282,6 +301,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getPaletePorDesagrupar(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getPaletePorDesagrupar", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getPaletePorDesagruparOptions();
@@ -291,6 +311,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveDesagruparPalete(string identificacao, string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveDesagruparPalete", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveDesagruparPaleteOptions();
@@ -300,6 +321,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveComposicaoPalete(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveComposicaoPalete", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveComposicaoPaleteOptions();
@@ -309,6 +331,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getTransfPalete(string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getTransfPalete", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void getTransfPaleteOptions();
@@ -318,6 +341,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveTransfPaleteOrigem(string identificacao, string username);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveTransfPaleteOrigem", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveTransfPaleteOrigemOptions();
@@ -327,6 +351,7 @@ namespace namespaceTorrinixMobile
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveTransfPaleteDestino(transfPaleteDestino transf);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveTransfPaleteDestino", Method = "OPTIONS",
 		BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveTransfPaleteDestinoOptions();
@@ -336,6 +361,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<RececaoSedeResponse> GetRececaoSede(string ftid, string utz, int currentArmazem);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getRececaoSede", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void getRececaoSedeOptions();
@@ -345,6 +371,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile saveRecepcaoSede(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveRecepcaoSede", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveRecepcaoSedeOptions();
@@ -355,6 +382,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> getEncomendasRemoto(szCustom sz);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getEncomendasRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void getEncomendasRemotoOptions();
@@ -364,6 +392,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> saveEncomendasRemoto(List<biCustom> bis);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/saveEncomendasRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void saveEncomendasRemotoOptions();
@@ -373,6 +402,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobileProducao existsStockInArmazem(string refe, string lote, int currentArmazem);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/existsStockInArmazem", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void existsStockInArmazemOptions();
@@ -382,6 +412,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobileProducao existsStockInArmazemWithMultialveolo(string refe, string lote, string identificacao, int currentArmazem);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/existsStockInArmazemWithMultialveolo", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void existsStockInArmazemWithMultialveoloOptions();
@@ -391,6 +422,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobileProducao getReferenciasByMaster(string refe);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/getReferenciasByMaster", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void getReferenciasByMasterOptions();
@@ -400,6 +432,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile createProducaoRemoto(productsToProduce prods);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/createProducaoRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void createProducaoRemotoOptions();
@@ -409,6 +442,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Classes.Response imprimeEtiquetasProducao(string bostamp, int printerid);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/imprimeEtiquetasProducao", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void imprimeEtiquetasProducaoOptions();
@@ -418,6 +452,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> DevolveListaParaRecepcaoRemoto(int armazem);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/DevolveListaParaRecepcaoRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void DevolveListaParaRecepcaoRemotoOptions();
@@ -427,6 +462,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile SaveRecepcaoRemoto(List<biCustom> list);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/SaveRecepcaoRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void SaveRecepcaoRemotoOptions();
@@ -436,6 +472,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> GetRecepcaoEmEsperaRemoto(szCustom sz);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/GetRecepcaoEmEsperaRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void GetRecepcaoEmEsperaRemotoOptions();
@@ -445,6 +482,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile SaveProducaoEmEspera(string bostamp, string modificadoPor);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/SaveProducaoEmEspera", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void SaveProducaoEmEsperaOptions();
@@ -454,6 +492,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobileDevolucao> GetDevolucaoByFTID(string ftid);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/GetDevolucaoByFTID", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void GetDevolucaoByFTIDOptions();
@@ -463,6 +502,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		ResponseMobile CreateDevolucaoRemoto(ResponseMobileDevolucao response);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/CreateDevolucaoRemoto", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void CreateDevolucaoRemotoOptions();
@@ -472,6 +512,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		List<boCustom> devolveListaAuditoria(szCustomWithUtz sz);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/devolveListaAuditoria", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void devolveListaAuditoriaOptions();
@@ -481,6 +522,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> devolveLinhasAuditoria(string bostamp, string utz);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/devolveLinhasAuditoria", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void devolveLinhasAuditoriaOptions();
@@ -490,6 +532,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Task<ResponseMobile> CreateAuditoriaInventario(szCustomWithUtz sz);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/CreateAuditoriaInventario", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void CreateAuditoriaInventarioOptions();
@@ -499,6 +542,7 @@ namespace namespaceTorrinixMobile
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		Classes.Response InsertAuditoriaInventario(ResponseMobile response);
 
+		[OperationContract]
 		[WebInvoke(UriTemplate = "/InsertAuditoriaInventario", Method = "OPTIONS",
 			BodyStyle = WebMessageBodyStyle.Bare)]
 		void InsertAuditoriaInventarioOptions();

@@ -29,6 +29,7 @@ namespace ZenleVik.Tests
                 Assert.Contains("OPTIONS", preflight.Headers.GetValues("Access-Control-Allow-Methods").Single());
                 Assert.Contains("Authorization", preflight.Headers.GetValues("Access-Control-Allow-Headers").Single());
                 Assert.True(anonymous.GetAsync(Service.Url + "teste").Result.Headers.Contains("Access-Control-Allow-Origin"));
+                Assert.True(anonymous.SendAsync(new HttpRequestMessage(HttpMethod.Options, Service.Url + "saveOrderRecepcao")).Result.Headers.Contains("Access-Control-Allow-Origin"));
             }
         }
 
