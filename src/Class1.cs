@@ -2,6 +2,7 @@ using Jose;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Runtime.Serialization;
@@ -47,7 +48,7 @@ namespace namespaceTorrinixMobile
 
     public class DistributorValidator : ServiceAuthorizationManager
     {
-        const string _secretKey = "YOUR_JWT_SECRET_KEY";
+        static readonly string _secretKey = ConfigurationManager.AppSettings["JwtSecretKey"];
         private static readonly string[] _anonymousOperations =
         {
             "health", "getUserMobile", "teste", "checkCacheST", "checkCacheLote", "checkCacheAlveolo"
