@@ -11,7 +11,6 @@ using System.ServiceModel.Configuration;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Threading.Tasks;
-using ExecutingAssembly = System.Reflection.Assembly;
 using WSTeamInfrastructure.DTO;
 using WSTeamInfrastructure.Messages;
 using WSTeamInfrastructure.Models;
@@ -50,7 +49,7 @@ namespace namespaceTorrinixMobile
         }
         public string teste()
         {
-            return ExecutingAssembly.GetExecutingAssembly().GetName().Name;
+            return Assembly.GetExecutingAssembly().GetName().Name;
         }
         public ToDoListTurquel getToDoArmazemTurquel(string username)
         {
