@@ -67,9 +67,9 @@ namespace namespaceTorrinixMobile
             if (authHeader != null && authHeader != string.Empty)
             {
                 //Bearer token
-                var gettokenbregear = authHeader.Split(' ')[1];
+                var token = authHeader.Split(' ')[1];
                 byte[] secretKey = Base64UrlDecode(_secretKey);
-                var tokenInfo = Jose.JWT.Decode(gettokenbregear, secretKey, JwsAlgorithm.HS256);
+                var tokenInfo = Jose.JWT.Decode(token, secretKey, JwsAlgorithm.HS256);
                 var tokenInfoObject = JsonConvert.DeserializeObject<Dictionary<string, object>>(tokenInfo);
                 if (tokenInfoObject["user"] != null && Convert.ToInt64(tokenInfoObject["expire"]) > DateTime.Now.Ticks)
                 {
