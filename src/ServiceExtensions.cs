@@ -113,16 +113,13 @@ namespace namespaceTorrinixMobile
         public string GetJwt(string user)
         {
             byte[] secretKey = Base64UrlDecode(_secretKey);
-            var twentyyearsNow = DateTime.Now;
-            twentyyearsNow = twentyyearsNow.AddYears(10);
-            var expire = twentyyearsNow.Ticks;
+            var expire = DateTime.Now.AddYears(10).Ticks;
             var payload = new Dictionary<string, object>()
             {
                 { "user", user},
                 { "expire", expire.ToString() }
             };
-            var token = Jose.JWT.Encode(payload, secretKey, JwsAlgorithm.HS256);
-            return token;
+            return Jose.JWT.Encode(payload, secretKey, JwsAlgorithm.HS256);
         }
     }
     public class NewtonsoftJsonBehaviorExtension : BehaviorExtensionElement
