@@ -82,10 +82,10 @@ namespace namespaceTorrinixMobile
             }
             else
             {
-                string operationType = operationContext.IncomingMessageHeaders.To.LocalPath;
+                string localPath = operationContext.IncomingMessageHeaders.To.LocalPath;
                 object operationName;
                 operationContext.IncomingMessageProperties.TryGetValue("HttpOperationName", out operationName);
-                if (!_anonymousOperations.Contains(operationName as string, StringComparer.Ordinal) && operationType != "/ZenleVik/")
+                if (!_anonymousOperations.Contains(operationName as string, StringComparer.Ordinal) && localPath != "/ZenleVik/")
                 {
                     WebOperationContext.Current.OutgoingResponse.Headers.Add("WWW-Authenticate: Basic realm=\"MyWCFService\"");
                     throw new WebFaultException(HttpStatusCode.Unauthorized);
