@@ -67,9 +67,9 @@ namespace namespaceTorrinixMobile
             if (authHeader != null && authHeader != string.Empty)
             {
                 //Bearer token
-                var token = authHeader.Split(' ')[1];
+                var gettokenbregear = authHeader.Split(' ')[1];
                 byte[] secretKey = Base64UrlDecode(_secretKey);
-                var tokenInfo = Jose.JWT.Decode(token, secretKey, JwsAlgorithm.HS256);
+                var tokenInfo = Jose.JWT.Decode(gettokenbregear, secretKey, JwsAlgorithm.HS256);
                 var tokenInfoObject = JsonConvert.DeserializeObject<Dictionary<string, object>>(tokenInfo);
                 if (tokenInfoObject["user"] != null && Convert.ToInt64(tokenInfoObject["expire"]) > DateTime.Now.Ticks)
                 {
@@ -113,13 +113,16 @@ namespace namespaceTorrinixMobile
         public string GetJwt(string user)
         {
             byte[] secretKey = Base64UrlDecode(_secretKey);
-            var expire = DateTime.Now.AddYears(10).Ticks;
+            var twentyyearsNow = DateTime.Now;
+            twentyyearsNow = twentyyearsNow.AddYears(10);
+            var expire = twentyyearsNow.Ticks;
             var payload = new Dictionary<string, object>()
             {
                 { "user", user},
                 { "expire", expire.ToString() }
             };
-            return Jose.JWT.Encode(payload, secretKey, JwsAlgorithm.HS256);
+            var token = Jose.JWT.Encode(payload, secretKey, JwsAlgorithm.HS256);
+            return token;
         }
     }
     public class NewtonsoftJsonBehaviorExtension : BehaviorExtensionElement
